@@ -74,10 +74,10 @@ namespace verify_code
 
 				try {
 					inputHashValue = sha.ComputeHash (Encoding.ASCII.GetBytes (args[1]));
-					string fCode = args[3];
+					string key = args[3];
 
 					for(int i=0;i<64;i++){
-						signedHashData[i] = (byte)(MSB(fCode[(i*2)+0])+LSB(fCode[(i*2)+1]));
+						signedHashData[i] = (byte)(MSB(key[(i*2)+0])+LSB(key[(i*2)+1]));
 					}
 
 					if (rsaSignedDe.VerifySignature (inputHashValue, signedHashData)) {
